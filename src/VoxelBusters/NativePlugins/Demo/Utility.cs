@@ -1,0 +1,21 @@
+using UnityEngine;
+using System.IO;
+
+namespace VoxelBusters.NativePlugins.Demo
+{
+	public class Utility : MonoBehaviour 
+	{
+		void Start()
+		{
+			Application.CaptureScreenshot("Screenshot.png");
+		}	
+	
+		/// <summary>
+		/// Must use the same file name that Start passes to CaptureScreenshot.
+		/// </summary>
+		public static string GetScreenshotPath()
+		{
+			return Path.Combine(Application.persistentDataPath, "Screenshot.png");
+		}
+	}
+}
