@@ -182,19 +182,19 @@ public class Purchaser : MonoBehaviour,IStoreListener
         {
             PlayerPrefs.SetInt("GemsCount", PlayerPrefs.GetInt("GemsCount", 0) + 200);
             Stars.text = "" + PlayerPrefs.GetInt("GemsCount", 0);
-            Debug.Log(string.Format("You have just bought 500 coins"));
+            Debug.Log(string.Format("You have just bought 200 coins"));
         }
         else if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_500COINS, StringComparison.Ordinal))
         {
             PlayerPrefs.SetInt("GemsCount", PlayerPrefs.GetInt("GemsCount", 0) + 500);
             Stars.text = "" + PlayerPrefs.GetInt("GemsCount", 0);
-            Debug.Log(string.Format("You have just bought 1000 coins"));
+            Debug.Log(string.Format("You have just bought 500 coins"));
         }
         else if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_5000COINS, StringComparison.Ordinal))
         {
-            int noOfCoins = PlayerPrefs.GetInt("NoOfCoinsCollected", 0);
+            int noOfCoins = PlayerPrefs.GetInt("GemsCount", 0);
             noOfCoins+=5000;
-            PlayerPrefs.SetInt("NoOfCoinsCollected", noOfCoins);
+            PlayerPrefs.SetInt("GemsCount", noOfCoins);
             Debug.Log(string.Format("You have just bought 5000 coins"));
         }
         else if (String.Equals(args.purchasedProduct.definition.id, PRODUCT_NO_ADS, StringComparison.Ordinal))
