@@ -109,14 +109,14 @@ public class IsLevelCompleted : MonoBehaviour {
         LevelCompletePanel.SetActive(true);
     }
     /// <summary>
-    /// Uses up StarsCount, showing one star per call 0.5 s apart. A count of 3 shows three stars.
+    /// Shows one star per call 0.5 s apart, up to StarsCount, which Update keeps setting from the
+    /// ink bar. A count of 3 shows three stars.
     /// </summary>
     void ShowStar()
     {
         LevelCompletionStars[StarIndex].SetActive(true);
-        StarsCount--;
         StarIndex++;
-        if (StarsCount > 0)
+        if (StarIndex < StarsCount)
         {
 
             Invoke("ShowStar", .5f);
