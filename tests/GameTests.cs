@@ -198,7 +198,7 @@ public class GameTests
     public void ScreenshotIsSavedWhereTheUtilityNamesIt()
     {
         File.Delete(VoxelBusters.NativePlugins.Demo.Utility.GetScreenshotPath());
-        Program.Start();
+        Restart();
         Assert.True(File.Exists(VoxelBusters.NativePlugins.Demo.Utility.GetScreenshotPath()));
     }
 
