@@ -144,19 +144,19 @@ public class DrawLine2D : MonoBehaviour
             edgeCollider.points = edges.ToArray();
             // The Rigidbody2D lets the finished line fall and collide like the cubes.
             edgeCollider.gameObject.AddComponent<Rigidbody2D>();
+        }
 
-            Pencil.gameObject.SetActive(false);
-            FirstPress = false;
-            // Zero marks the next stroke's first point (see the Linecast check).
-            lastVertex = Vector3.zero;
-            newVertex = Vector3.zero ;
-            // Only the first finished stroke releases the cubes and starts the timer; later
-            // strokes do not restart it.
-            if (MissionManagement.DropCubes == false)
-            {
-                Invoke("Timer", 1);
-                MissionManagement.DropCubes = true;
-            }
+        Pencil.gameObject.SetActive(false);
+        FirstPress = false;
+        // Zero marks the next stroke's first point (see the Linecast check).
+        lastVertex = Vector3.zero;
+        newVertex = Vector3.zero ;
+        // Only the first finished stroke releases the cubes and starts the timer; later
+        // strokes do not restart it.
+        if (MissionManagement.DropCubes == false)
+        {
+            Invoke("Timer", 1);
+            MissionManagement.DropCubes = true;
         }
 
     }

@@ -97,6 +97,13 @@ public class GameTests
         Assert.Equal(40, Count("Ice cube"));
         Run("wait 7.5");
         Assert.Equal("3", TextOf("Countdown"));
+
+        // A line without physics ends its stroke the same way.
+        Run("click MissionManagement Retry");
+        Live<DrawLine2D>().usePhysics = false;
+        Run(Stroke(2), Stroke(2));
+        Assert.Equal((2, 0), (Object.FindObjectsOfType<LineRenderer>().Length, Count("Pencil")));
+        Assert.Equal(1, Live<IsLevelCompleted>().GetComponent<Rigidbody2D>().gravityScale);
     }
 
     [Fact]
