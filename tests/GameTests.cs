@@ -99,7 +99,7 @@ public class GameTests
         Assert.Equal("3", TextOf("Countdown"));
 
         // A line without physics ends its stroke the same way.
-        Run("click MissionManagement Retry");
+        Run("click MissionManagement Restart");
         Live<DrawLine2D>().usePhysics = false;
         Run(Stroke(2), Stroke(2));
         Assert.Equal((2, 0), (Object.FindObjectsOfType<LineRenderer>().Length, Count("Pencil")));
