@@ -81,7 +81,7 @@ public class Inventory : MonoBehaviour {
 	}
 	public void ShowUnityAd(string zone = "rewardedVideo")
 	{
-		var options = new ShowOptions  { resultCallback = AdCallbackhanler };
+		var options = new ShowOptions  { resultCallback = AdCallbackHandler };
 		if(Advertisement.IsReady(zone)&&Advertisement.isInitialized) 
 		{
 			Advertisement.Show(zone, options); //Unity Ad Type: Rewarded Video 
@@ -89,7 +89,7 @@ public class Inventory : MonoBehaviour {
 
 		}
 	}
-	void AdCallbackhanler(ShowResult optionsResult)
+	void AdCallbackHandler(ShowResult optionsResult)
 	{
 		switch (optionsResult)
 		{

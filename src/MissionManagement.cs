@@ -85,7 +85,7 @@ public class MissionManagement : MonoBehaviour
         if ((PlayerPrefs.GetInt("LevelNo", 1) == PlayerPrefs.GetInt("NoOfLevelsUnlocked"+1, 1)))
         {
             ShowOptions options = new ShowOptions();
-            options.resultCallback = AdCallbackhanler;
+            options.resultCallback = AdCallbackHandler;
 
             if (Advertisement.IsReady(zone) && Advertisement.isInitialized)
             {
@@ -104,7 +104,7 @@ public class MissionManagement : MonoBehaviour
         }
     }
 
-    void AdCallbackhanler(ShowResult optionsResult)
+    void AdCallbackHandler(ShowResult optionsResult)
     {
         switch (optionsResult)
         {

@@ -230,7 +230,7 @@ public class Purchaser : MonoBehaviour,IStoreListener
     public void ShowUnityAd(string zone = "rewardedVideo")
     {
     ShowOptions options = new ShowOptions();
-    options.resultCallback = AdCallbackhanler;
+    options.resultCallback = AdCallbackHandler;
 
         if (Advertisement.IsReady(zone) && Advertisement.isInitialized)
         {
@@ -239,7 +239,7 @@ public class Purchaser : MonoBehaviour,IStoreListener
         }
     }
 
-    void AdCallbackhanler(ShowResult optionsResult)
+    void AdCallbackHandler(ShowResult optionsResult)
     {
         switch (optionsResult)
         {

@@ -24,7 +24,7 @@ public class RewardedAds : MonoBehaviour {
     public void ShowUnityAd(string zone = "rewardedVideo")
     {
         ShowOptions options = new ShowOptions();
-        options.resultCallback = AdCallbackhanler;
+        options.resultCallback = AdCallbackHandler;
 
         if (Advertisement.IsReady(zone) && Advertisement.isInitialized)
         {
@@ -33,7 +33,7 @@ public class RewardedAds : MonoBehaviour {
         }
     }
 
-    void AdCallbackhanler(ShowResult optionsResult)
+    void AdCallbackHandler(ShowResult optionsResult)
     {
         switch(optionsResult)
         {
