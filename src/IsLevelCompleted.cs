@@ -134,7 +134,7 @@ public class IsLevelCompleted : MonoBehaviour {
       
         // Ink left as a fraction: LineLimit 40 of DotsCount 100 gives 0.4, shown as 40%, which is
         // the two-star band.
-        LineBar.fillAmount =(float) LineLimit / (float)DotsCount ;
+        LineBar.fillAmount =(float) LineLimit / DotsCount ;
         BarPercentage.text = ""+(LineBar.fillAmount*100).ToString("F0")+"%";
         // Stars are only ever hidden here; a hidden star never comes back.
         if(LineBar.fillAmount<.66&&LineBar.fillAmount>.33)
