@@ -140,10 +140,10 @@ public class DrawLine2D : MonoBehaviour
                 edges.Add(new Vector2(posiciones[i].x, posiciones[i].y
                     + colliderThickness));
             }
-            PolygonCollider2D edgeCollider = line.gameObject.AddComponent<PolygonCollider2D>();
-            edgeCollider.points = edges.ToArray();
+            PolygonCollider2D polygonCollider = line.gameObject.AddComponent<PolygonCollider2D>();
+            polygonCollider.points = edges.ToArray();
             // The Rigidbody2D lets the finished line fall and collide like the cubes.
-            edgeCollider.gameObject.AddComponent<Rigidbody2D>();
+            polygonCollider.gameObject.AddComponent<Rigidbody2D>();
         }
 
         Pencil.gameObject.SetActive(false);
